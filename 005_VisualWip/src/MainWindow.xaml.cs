@@ -1,0 +1,16 @@
+using System.Windows;
+using Microsoft.Windows.Controls.Ribbon;
+using VisualWip.Core;
+using VisualWip.PresentationModel;
+
+namespace VisualWip
+{
+    public partial class MainWindow
+    {
+
+        public MainWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -2,7 +2,7 @@ using System;
 using System.Linq.Expressions;
 using System.ComponentModel;
 
-namespace VisualWip.PresentationModel
+namespace VisualWip.Core.Utils
 {
     public static class PropertyHelper
     {
@@ -16,6 +16,16 @@ namespace VisualWip.PresentationModel
                     eventHandler(sender, new PropertyChangedEventArgs(PropertyName(l)));
                 }
             }
+        }
+
+        public static void OnPropertyChanged<T>(this PropertyChangedEventHandler eventHandler, object sender, Expression<Func<T>> property)
+        {
+            OnPropertyChanged(sender, eventHandler, property);
+        }
+
+        public static string Name<T>(Expression<Func<T>> property)
+        {
+            return PropertyName(property);
         }
 
         public static string PropertyName<T>(Expression<Func<T>> property)

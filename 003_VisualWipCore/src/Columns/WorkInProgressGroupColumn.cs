@@ -1,0 +1,6 @@
+namespace VisualWip.Core.Columns
+{
+    public class WorkInProgressGroupColumn : GroupColumn
+    {
+    }
+}

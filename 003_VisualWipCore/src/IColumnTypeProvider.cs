@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace VisualWip.Core
+{
+    public interface IColumnTypeProvider
+    {
+        IEnumerable<ColumnType> GetColumnTypes();
+    }
+}

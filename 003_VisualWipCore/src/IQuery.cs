@@ -1,0 +1,9 @@
+namespace VisualWip.Core
+{
+    /// <summary>
+    /// A query that a work item provider knows how to run.
+    /// </summary>
+    public interface IQuery
+    {
+    }
+}

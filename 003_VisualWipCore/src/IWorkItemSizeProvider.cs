@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace VisualWip.Core
+{
+    public interface IWorkItemSizeProvider
+    {
+        IEnumerable<WorkItemSize> GetSizes();
+    }
+}

@@ -1,0 +1,9 @@
+namespace VisualWip.Core
+{
+    /// <summary>
+    /// Stands in a slot that holds no work item.
+    /// </summary>
+    public class NoWorkItem : WorkItem
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace VisualWip.Core
+{
+    public class WorkItemDoingColumnSetting : WorkItemDualQueryColumnSettingBase
+    {
+    }
+}

@@ -3,7 +3,6 @@ namespace VisualWip.PresentationModel.Text
     using System.ComponentModel;
     using Core;
     using Core.Columns;
-    using Core.Text;
 
     public class RichTextColumnViewModel : ColumnViewModelBase
     {

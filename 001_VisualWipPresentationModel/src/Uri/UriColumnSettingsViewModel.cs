@@ -2,9 +2,9 @@ namespace VisualWip.PresentationModel.Uri
 {
     using Core;
 
-    public class UriColumnSettingsViewModel : SettingsViewModelBase<UriColumnSettings>
+    public class UriColumnSettingsViewModel : SettingsViewModelBase<WebBrowserSettings>
     {
-        public UriColumnSettingsViewModel(Application application, UriColumnSettings settings) : base(application, settings)
+        public UriColumnSettingsViewModel(Application application, WebBrowserSettings settings) : base(application, settings)
         {
         }
 

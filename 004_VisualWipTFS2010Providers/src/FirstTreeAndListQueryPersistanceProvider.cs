@@ -1,7 +1,6 @@
 using Microsoft.TeamFoundation.WorkItemTracking.Client;
 using VisualWip.Core;
 using VisualWip.Core.Columns;
-using VisualWip.Core.Csp;
 
 namespace VisualWip.TFS2010Providers
 {
@@ -58,7 +57,7 @@ namespace VisualWip.TFS2010Providers
 			                  	{
 			                  		Availibility = true,
 			                  		ColumnName = firstQuery.Name,
-			                  		WindowNo = 0,
+			                  		WindowNumber = 0,
 			                  		WorkItemSize = new WorkItemSize { Name = sizeName },
 			                  		WorkInProgressLimit = workInProgressLimit,
 			                  		FirstQuery = query

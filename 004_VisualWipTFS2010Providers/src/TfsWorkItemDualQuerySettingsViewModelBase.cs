@@ -16,7 +16,7 @@ namespace VisualWip.TFS2010Providers {
 				if (value != Setting.WorkItemSize)
 				{
 					Setting.WorkItemSize = value;
-					OnPropertyChanged(() => Size);
+					OnPropertyChanged(this, () => Size);
 				}
 			}
 		}

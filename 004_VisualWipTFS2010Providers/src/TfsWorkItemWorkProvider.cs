@@ -129,7 +129,9 @@ namespace VisualWip.TFS2010Providers {
 		}
 
 		public void OpenWorkItem(Core.WorkItem workItem) {
-			WorkItemStore.GetWorkItem(int.Parse(workItem.Id));
+			var editor = new WorkItemEditor();
+			editor.SetWorkItem(WorkItemStore.GetWorkItem(int.Parse(workItem.Id)));
+			editor.Show();
 		}
 	}
 }

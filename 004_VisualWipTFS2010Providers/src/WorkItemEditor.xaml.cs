@@ -5,7 +5,7 @@ namespace VisualWip.TFS2010Providers
     using System.Windows;
     using Microsoft.TeamFoundation.WorkItemTracking.Client;
     using Microsoft.TeamFoundation.WorkItemTracking.Controls;
-    using Microsoft.Windows.Controls.Ribbon;
+    using System.Windows.Controls.Ribbon;
 
     /// <summary>
     /// Interaction logic for WorkItemEditor.xaml

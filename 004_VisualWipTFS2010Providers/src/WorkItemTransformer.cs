@@ -19,6 +19,8 @@ namespace VisualWip.TFS2010Providers {
 			foreach (Microsoft.TeamFoundation.WorkItemTracking.Client.Field field in workItem.Fields) {
                 workItemCore.Fields.Add(field.Name, field.Value);
 			}
+			// The provider is the one that opens the item when it is double-clicked.
+			workItemCore.Behaviors.Add(new VisualWip.Core.OpenWorkItemBehavior { WorkItem = workItemCore, Provider = workItemWorkProvider });
 			return workItemCore;
 		}
 

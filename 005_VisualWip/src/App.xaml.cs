@@ -1,7 +1,10 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
+using Unity.Resolution;
 using VisualWip.Core;
 using VisualWip.Core.Columns;
 using VisualWip.PresentationModel;
+using VisualWip.PresentationModel.Group;
 using VisualWip.PresentationModel.Text;
 using VisualWip.PresentationModel.Uri;
 using VisualWip.PresentationModel.WorkItem;
@@ -40,7 +43,7 @@ namespace VisualWip
             viewModelFactory.Register<RichTextColumn, RichTextColumnViewModel>();
             viewModelFactory.Register<UriColumn, UriColumnViewModel>();
             viewModelFactory.Register<RichTextColumnSettings, RichTextColumnSettingsViewModel>();
-            viewModelFactory.Register<UriColumnSettings, UriColumnSettingsViewModel>();
+            viewModelFactory.Register<WebBrowserSettings, UriColumnSettingsViewModel>();
         }
 
         private void InitApplication()
@@ -77,8 +80,10 @@ namespace VisualWip
 
         private void LoadContainerRegistrations()
         {
-            _container.RegisterType<IViewModelFactory, ViewModelFactory>(new ContainerControlledLifetimeManager());
-            _container.RegisterType<IWorkItemProvider, TfsWorkItemWorkProvider>(new ContainerControlledLifetimeManager());
+            _container.RegisterType<ViewModelFactory>(new ContainerControlledLifetimeManager());
+            _container.RegisterType<IViewModelFactory, ViewModelFactory>();
+            _container.RegisterType<TfsWorkItemWorkProvider>(new ContainerControlledLifetimeManager());
+            _container.RegisterType<IWorkItemProvider, TfsWorkItemWorkProvider>();
             _container.RegisterType<IWorkItemProviderViewModel, TfsWorkItemProviderViewModel>(new ContainerControlledLifetimeManager());
             _container.RegisterType<Core.Application>(new ContainerControlledLifetimeManager());
             _container.RegisterType<IColumnBuilder, ColumnBuilder>();

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using VisualWip.Core;
 using VisualWip.Core.Columns;
 using VisualWip.PresentationModel;

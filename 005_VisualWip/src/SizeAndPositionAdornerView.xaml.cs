@@ -17,27 +17,27 @@ namespace VisualWip
 
         private void nwThumb_DragDelta(object sender, DragDeltaEventArgs e)
         {
-            ReSizeAndMove(e, Direction.WestNorth);
+            ReSizeAndMove(e, Direction.NorthWest);
         }
 
         private void swThumb_DragDelta(object sender, DragDeltaEventArgs e)
         {
-            ReSizeAndMove(e, Direction.WestSouth);
+            ReSizeAndMove(e, Direction.SouthWest);
         }
 
         private void neThumb_DragDelta(object sender, DragDeltaEventArgs e)
         {
-            ReSizeAndMove(e, Direction.EastNorth);
+            ReSizeAndMove(e, Direction.NorthEast);
         }
 
         private void seThumb_DragDelta(object sender, DragDeltaEventArgs e)
         {
-            ReSizeAndMove(e, Direction.EastSouth);
+            ReSizeAndMove(e, Direction.SouthEast);
         }
 
         private void moveThumb_DragDelta(object sender, DragDeltaEventArgs e)
         {
-            ReSizeAndMove(e, Direction.Move);
+            ReSizeAndMove(e, Direction.MoveHandle);
         }
 
         private void ReSizeAndMove(DragDeltaEventArgs e, Direction direction)
@@ -51,32 +51,32 @@ namespace VisualWip
                 int width = viewModelBase.Width;
                 int height = viewModelBase.Height;
 
-                if (direction == Direction.WestNorth || direction == Direction.WestSouth ||
-                    direction == Direction.Move)
+                if (direction == Direction.NorthWest || direction == Direction.SouthWest ||
+                    direction == Direction.MoveHandle)
                 {
                     positionX += (int) Math.Floor(e.HorizontalChange/50.0);
                 }
 
-                if (direction == Direction.WestNorth || direction == Direction.EastNorth ||
-                    direction == Direction.Move)
+                if (direction == Direction.NorthWest || direction == Direction.NorthEast ||
+                    direction == Direction.MoveHandle)
                 {
                     positionY += (int) Math.Floor(e.VerticalChange/50.0);
                 }
 
-                if (direction == Direction.WestNorth || direction == Direction.WestSouth)
+                if (direction == Direction.NorthWest || direction == Direction.SouthWest)
                 {
                     width -= (int) Math.Floor(e.HorizontalChange/50.0);
                 }
-                else if (direction == Direction.EastNorth || direction == Direction.EastSouth)
+                else if (direction == Direction.NorthEast || direction == Direction.SouthEast)
                 {
                     width += (int) Math.Floor(e.HorizontalChange/50.0);
                 }
 
-                if (direction == Direction.WestNorth || direction == Direction.EastNorth)
+                if (direction == Direction.NorthWest || direction == Direction.NorthEast)
                 {
                     height -= (int) Math.Floor(e.VerticalChange/50.0);
                 }
-                else if (direction == Direction.WestSouth || direction == Direction.EastSouth)
+                else if (direction == Direction.SouthWest || direction == Direction.SouthEast)
                 {
                     height += (int) Math.Floor(e.VerticalChange/50.0);
                 }

@@ -62,7 +62,7 @@ namespace VisualWip.Core
         /// </summary>
         public T Get<T>(Expression<Func<T>> property)
         {
-            return _properties.ContainsKey(PropertyHelper.Name(property)) ? (T)_properties[PropertyHelper.Name(property)] : property.Compile()();
+            return Get(PropertyHelper.Name(property), property.Compile()());
         }
 
         public T Get<T>(string name, T fallback)

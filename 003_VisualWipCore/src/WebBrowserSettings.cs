@@ -7,6 +7,8 @@ namespace VisualWip.Core
     /// </summary>
     public class WebBrowserSettings : Settings
     {
+        private Uri _uri;
+
         /// <summary>
         /// Null until assigned; nothing here sets a default.
         /// </summary>
@@ -16,7 +18,6 @@ namespace VisualWip.Core
             set { Set(ref _uri, value, () => Uri); }
         }
 
-        private Uri _uri;
         public WebBrowserSettings()
         {
         }

@@ -18,13 +18,10 @@ namespace VisualWip.PresentationModel
 
         protected ColumnViewModelBase(Application application, Column column, IColumnBuilder columnBuilder)
         {
-            Application = application;
             _column = column;
             SettingsCommand = new RelayCommand(param => columnBuilder.OpenSettings(_column.Settings));
             _column.Settings.PropertyChanged += SettingsPropertyChanged;
         }
-
-        protected Application Application { get; private set; }
 
         public Column Column
         {

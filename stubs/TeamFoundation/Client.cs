@@ -11,9 +11,7 @@ namespace Microsoft.TeamFoundation.Client
 {
     public enum TeamProjectPickerMode
     {
-        NoProject,
-        SingleProject,
-        MultiProject
+        SingleProject
     }
 
     /// <summary>
@@ -35,7 +33,7 @@ namespace Microsoft.TeamFoundation.Client
 
     public sealed class TeamProjectPicker : IDisposable
     {
-        public const string DataVariable = "VISUALWIP_TFS_DATA";
+        private const string DataVariable = "VISUALWIP_TFS_DATA";
 
         public TeamProjectPicker(TeamProjectPickerMode mode, bool disableCollectionChange, UICredentialsProvider credentialsProvider)
         {

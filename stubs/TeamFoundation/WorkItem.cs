@@ -160,11 +160,6 @@ namespace Microsoft.TeamFoundation.WorkItemTracking.Client
             _workItems = workItems.ToList();
         }
 
-        public int Count
-        {
-            get { return _workItems.Count; }
-        }
-
         public WorkItem this[int index]
         {
             get { return _workItems[index]; }

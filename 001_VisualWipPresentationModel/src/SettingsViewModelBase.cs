@@ -76,11 +76,11 @@ namespace VisualWip.PresentationModel
 
             _windows = new ReadOnlyCollection<WindowNameViewModel>(windowNames);
 
-            // With at least one window, the first is preselected, which sets WindowNumber to 0 and
-            // replaces any value already held by the settings.
+            // With at least one window, the settings' own window is preselected; a WindowNumber
+            // beyond the windows falls back to the first.
             if (_windows.Count() > 0)
             {
-                SelectedWindow = _windows[0];
+                SelectedWindow = SelectedWindow ?? _windows[0];
             }
         }
 

@@ -28,17 +28,18 @@ namespace VisualWip.Tests
             var text = new RichTextColumnSettingsViewModel(application, textSettings);
 
             Assert.Equal(new[] { "Main window", "Window 1" }, text.Windows.Select(window => window.WindowName));
-            Assert.Equal(0, text.SelectedWindow.Index);
-            Assert.Equal(0, textSettings.WindowNumber);
-            text.SelectedWindow = text.Windows[1];
+            Assert.Equal(1, text.SelectedWindow.Index);
+            Assert.Equal(1, textSettings.WindowNumber);
+            text.SelectedWindow = text.Windows[0];
             text.ColumnName = "Notes";
             text.Document = "<FlowDocument />";
-            Assert.Equal(1, textSettings.WindowNumber);
+            Assert.Equal(0, textSettings.WindowNumber);
             Assert.Equal("Notes", textSettings.ColumnName);
             Assert.Equal("<FlowDocument />", textSettings.Document);
 
-            var uriSettings = new WebBrowserSettings();
+            var uriSettings = new WebBrowserSettings { WindowNumber = 5 };
             var uri = new UriColumnSettingsViewModel(application, uriSettings);
+            Assert.Equal(0, uriSettings.WindowNumber);
             Assert.Equal(string.Empty, uri.Uri);
             uri.Uri = "http://example.org/";
             uri.Uri = "  ";

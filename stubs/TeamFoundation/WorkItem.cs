@@ -83,10 +83,11 @@ namespace Microsoft.TeamFoundation.WorkItemTracking.Client
             get { return _values.Any(field => !Equals(_stored[field.Key], field.Value)); }
         }
 
+        /// <summary>The saved record's value, which queries match on.</summary>
         internal string FieldText(string name)
         {
             object value;
-            return _values.TryGetValue(name, out value) && value != null ? value.ToString() : string.Empty;
+            return _stored.TryGetValue(name, out value) && value != null ? value.ToString() : string.Empty;
         }
 
         public void Save()

@@ -137,7 +137,7 @@ namespace VisualWip.Util
                 }
                 else if(type == "System.Int32" || type == "System.Int64" || type == "System.Int16")
                 {
-                    tree.Add(name, int.Parse(value));
+                    tree.Add(name, Convert.ChangeType(value, Type.GetType(type)));
                 }
                 else
                 {

@@ -70,9 +70,14 @@ namespace VisualWip.Tests
         }
 
         [Fact]
-        public void UnhandledPropertyTypeIsRefused()
+        public void WholeNumbersOfEachSizeLoadAndOtherPropertyTypesAreRefused()
         {
             TestBoard.InNewFolder();
+            File.WriteAllText("settings.xml", "<Application><Property><Name>Ticks</Name><Type>System.Int64</Type><Value>5000000000</Value></Property></Application>");
+            var loaded = new Application();
+            new FilePersistanceProvider(new UnityContainer(), new StaticSettingsFileNameSelector()).Load(loaded);
+            Assert.Empty(loaded.Columns);
+
             File.WriteAllText("settings.xml", "<Application><Property><Name>Zoom</Name><Type>System.Double</Type><Value>1.5</Value></Property></Application>");
 
             Assert.Throws<ArgumentException>(() => new FilePersistanceProvider(new UnityContainer(), new StaticSettingsFileNameSelector()).Load(new Application()));

@@ -80,8 +80,13 @@ namespace VisualWip.TFS2010Providers
 
         private void FirstQueryItemPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Any property change on a tree item arrives here; folders fail the cast and leave the
-            // selection null without touching the column.
+            // Any property change on a tree item arrives here; a deselected item is passed over,
+            // and folders fail the cast and leave the selection null without touching the column.
+            if (!((QueryItemViewModel)sender).IsSelected)
+            {
+                return;
+            }
+
             FirstSelectedQuery = sender as QueryDefinitionViewModel;
             if (FirstSelectedQuery == null)
             {
@@ -96,6 +101,11 @@ namespace VisualWip.TFS2010Providers
 
         private void SecondQueryItemPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            if (!((QueryItemViewModel)sender).IsSelected)
+            {
+                return;
+            }
+
             SecondSelectedQuery = sender as QueryDefinitionViewModel;
             if (SecondSelectedQuery == null)
             {

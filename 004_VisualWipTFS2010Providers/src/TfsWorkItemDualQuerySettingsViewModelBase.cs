@@ -98,10 +98,14 @@ namespace VisualWip.TFS2010Providers {
 		}
 
 		/// <summary>
-		/// Runs on every property change of a query definition, not only selection. The sender
-		/// becomes the first query.
+		/// Runs on every property change of a query definition, not only selection. A deselected
+		/// sender is passed over; a selected one becomes the first query.
 		/// </summary>
 		private void FirstQueryItemPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) {
+			if (!((QueryItemViewModel)sender).IsSelected) {
+				return;
+			}
+
 			FirstSelectedQuery = sender as QueryDefinitionViewModel;
 			if (FirstSelectedQuery == null) {
 				return;
@@ -113,6 +117,10 @@ namespace VisualWip.TFS2010Providers {
 		}
 
 		private void SecondQueryItemPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) {
+			if (!((QueryItemViewModel)sender).IsSelected) {
+				return;
+			}
+
 			SecondSelectedQuery = sender as QueryDefinitionViewModel;
 			if (SecondSelectedQuery == null) {
 				return;

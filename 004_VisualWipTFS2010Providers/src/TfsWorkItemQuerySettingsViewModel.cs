@@ -158,6 +158,8 @@ namespace VisualWip.TFS2010Providers
 
 		private void QueryItemPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
+			if (!((QueryItemViewModel)sender).IsSelected)
+				return;
 			// A non-definition sender leaves SelectedQuery null and the setting unchanged.
 			SelectedQuery = sender as QueryDefinitionViewModel;
 			if (SelectedQuery == null)
@@ -168,6 +170,8 @@ namespace VisualWip.TFS2010Providers
 
 		private void DependentQueryItemPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
+			if (!((QueryItemViewModel)sender).IsSelected)
+				return;
 			SelectedDependentQuery = sender as QueryDefinitionViewModel;
 			if (SelectedDependentQuery == null)
 				return;
@@ -223,6 +227,8 @@ namespace VisualWip.TFS2010Providers
 
 		private void QueryItemPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
+			if (!((QueryItemViewModel)sender).IsSelected)
+				return;
 			SelectedQuery = sender as QueryDefinitionViewModel;
 			if (SelectedQuery == null)
 				return;

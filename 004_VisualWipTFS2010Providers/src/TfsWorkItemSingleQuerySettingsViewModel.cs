@@ -26,6 +26,10 @@ namespace VisualWip.TFS2010Providers {
 		}
 
 		private void QueryItemPropertyChanged(object sender, PropertyChangedEventArgs e) {
+			if (!((QueryItemViewModel)sender).IsSelected) {
+				return;
+			}
+
 			SelectedQuery = sender as QueryDefinitionViewModel;
 			if (SelectedQuery == null) {
 				return;

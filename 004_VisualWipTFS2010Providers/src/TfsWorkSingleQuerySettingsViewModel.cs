@@ -79,6 +79,11 @@ namespace VisualWip.TFS2010Providers
 
         private void QueryItemPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            if (!((QueryItemViewModel)sender).IsSelected)
+            {
+                return;
+            }
+
             // Folder items fail the cast, which leaves the selection null and the column query as
             // it was.
             SelectedQuery = sender as QueryDefinitionViewModel;

@@ -139,8 +139,10 @@ namespace VisualWip.Tests
             Assert.Equal("Doing", setting.ColumnType.Name);
 
             Find(viewModel.Queries, "Stories").IsSelected = true;
+            Find(viewModel.Queries, "Done").IsSelected = false;
 
             Assert.Equal(TestBoard.StoriesQuery, Assert.IsType<WorkItemHierarchicalQuery>(setting.FirstQuery).QueryId);
+            Assert.Equal("Stories", viewModel.SelectedQuery.Name);
             Assert.Equal("Done", setting.ColumnName);
         }
 
@@ -159,6 +161,10 @@ namespace VisualWip.Tests
             Assert.Equal(TestBoard.DoneQuery, Assert.IsType<WorkItemListQuery>(setting.SecondQuery).QueryId);
             Assert.Equal("Doing", setting.ColumnName);
             Assert.False(Find(viewModel.SecondQueries, "Doing").IsSelected);
+
+            Find(viewModel.SecondQueries, "Stories").IsSelected = true;
+            Find(viewModel.SecondQueries, "Done").IsSelected = false;
+            Assert.Equal(TestBoard.StoriesQuery, Assert.IsType<WorkItemHierarchicalQuery>(setting.SecondQuery).QueryId);
         }
     }
 

@@ -93,9 +93,9 @@ namespace VisualWip.TFS2010Providers
                 }
                 else if (result == MessageBoxResult.Yes)
                 {
-                    // If the save fails the error is shown but the window still closes, losing the
-                    // edits.
+                    // A failed save leaves the item dirty, so the window stays open with the edits.
                     this.SaveWorkItem();
+                    e.Cancel = _workItemFormControl.Item.IsDirty;
                 }
             }
         }

@@ -183,9 +183,6 @@ namespace VisualWip
             _compositionContainer = new CompositionContainer(catalog);
             var batch = new CompositionBatch();
             batch.AddPart(this);
-            // The inferred type is IPersistanceProvider, so LoadBoardSettings resolves whichever
-            // instance is registered here.
-            _container.RegisterInstance(PersistanceProvider ?? _container.Resolve<FilePersistanceProvider>());
 
             IColumnBuilder columnBuilder = _container.Resolve<IColumnBuilder>();
             // Exported before Compose so plug-ins importing IColumnBuilder get this instance.
@@ -193,6 +190,10 @@ namespace VisualWip
             // Fills the Import and ImportMany properties on this object; until then they are
             // unset.
             _compositionContainer.Compose(batch);
+
+            // The inferred type is IPersistanceProvider, so LoadBoardSettings resolves whichever
+            // instance is registered here.
+            _container.RegisterInstance(PersistanceProvider ?? _container.Resolve<FilePersistanceProvider>());
 
             foreach (IWorkItemProvider workItemProvider in WorkItemProviders)
             {

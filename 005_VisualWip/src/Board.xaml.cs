@@ -48,7 +48,7 @@ namespace VisualWip
 
         /// <summary>
         /// Runs on each item container's Loaded event, which may fire again if the container is
-        /// reloaded.
+        /// reloaded; a container that is already adorned is left as it is.
         /// </summary>
         private void AttachSizeAndPositionAdorner(object sender, RoutedEventArgs e)
         {
@@ -62,7 +62,7 @@ namespace VisualWip
                 // undecorated.
                 var settings = contentPresenter.Content as ColumnViewModelBase;
 
-                if (layer != null && settings != null)
+                if (layer != null && settings != null && layer.GetAdorners(contentPresenter) == null)
                 {
                     var adornerView = new SizeAndPositionAdornerView{DataContext = settings};
                     layer.Add(new UiElementAdorner<SizeAndPositionAdornerView>(contentPresenter, adornerView));

@@ -22,6 +22,8 @@ namespace VisualWip
         {
             if (e.NewValue is RichTextColumnViewModel)
             {
+                if (_textColumn != null)
+                    _textColumn.PropertyChanged -= TextColumnPropertyChanged;
                 _textColumn = e.NewValue as RichTextColumnViewModel;
                 UpdateText();
                 _textColumn.PropertyChanged += TextColumnPropertyChanged;

@@ -25,9 +25,7 @@ namespace VisualWip
         {
             TSettings settings = BuildSettings<TSettings>();
             ISettingsWindow window = OpenSettings(settings);
-            if (window.DialogResult.HasValue &&
-                window.DialogResult.Value &&
-                window.DialogResult.HasValue)
+            if (window.DialogResult.HasValue && window.DialogResult.Value)
             {
                 TColumn column = BuildColumn<TColumn>(settings);
                 AddColumn(column, true);
@@ -37,8 +35,7 @@ namespace VisualWip
         public TSettings BuildSettings<TSettings>()
             where TSettings : Settings
         {
-            TSettings settings = _container.Resolve<TSettings>();
-            return settings;
+            return _container.Resolve<TSettings>();
         }
 
         public void AddColumn(Column column, bool autoSetPosition)
@@ -51,7 +48,7 @@ namespace VisualWip
         {
             TColumn result = _container.Resolve<TColumn>();
             result.Settings = settings;
-            return (TColumn)result;
+            return result;
         }
 
         public ISettingsWindow OpenSettings(Settings settings)

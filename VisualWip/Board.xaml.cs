@@ -16,7 +16,7 @@ namespace VisualWip
         /// Used both as the row and column count and as the pixel size of each cell, so the grid is
         /// 50 by 50 cells of 50 by 50 pixels, 2500 pixels per side.
         /// </summary>
-        const int CellSize = 50;
+        internal const int CellSize = 50;
 
         public Board()
         {

@@ -54,31 +54,31 @@ namespace VisualWip
                 if (direction == Direction.NorthWest || direction == Direction.SouthWest ||
                     direction == Direction.MoveHandle)
                 {
-                    positionX += (int) Math.Truncate(e.HorizontalChange/50.0);
+                    positionX += (int) Math.Truncate(e.HorizontalChange/Board.CellSize);
                 }
 
                 if (direction == Direction.NorthWest || direction == Direction.NorthEast ||
                     direction == Direction.MoveHandle)
                 {
-                    positionY += (int) Math.Truncate(e.VerticalChange/50.0);
+                    positionY += (int) Math.Truncate(e.VerticalChange/Board.CellSize);
                 }
 
                 if (direction == Direction.NorthWest || direction == Direction.SouthWest)
                 {
-                    width -= (int) Math.Truncate(e.HorizontalChange/50.0);
+                    width -= (int) Math.Truncate(e.HorizontalChange/Board.CellSize);
                 }
                 else if (direction == Direction.NorthEast || direction == Direction.SouthEast)
                 {
-                    width += (int) Math.Truncate(e.HorizontalChange/50.0);
+                    width += (int) Math.Truncate(e.HorizontalChange/Board.CellSize);
                 }
 
                 if (direction == Direction.NorthWest || direction == Direction.NorthEast)
                 {
-                    height -= (int) Math.Truncate(e.VerticalChange/50.0);
+                    height -= (int) Math.Truncate(e.VerticalChange/Board.CellSize);
                 }
                 else if (direction == Direction.SouthWest || direction == Direction.SouthEast)
                 {
-                    height += (int) Math.Truncate(e.VerticalChange/50.0);
+                    height += (int) Math.Truncate(e.VerticalChange/Board.CellSize);
                 }
 
                 viewModelBase.PositionX = positionX;

@@ -60,8 +60,8 @@ namespace VisualWip.TFS2010Providers
                 WorkItemQueryBase secondQuery = Column.SecondQuery as WorkItemQueryBase;
                 // The handler passed here decides which column query a selection in this tree
                 // replaces.
-                Attache(FirstQueries.Children, firstQuery, FirstQueryItemPropertyChanged);
-                Attache(SecondQueries.Children, secondQuery, SecondQueryItemPropertyChanged);
+                Attach(FirstQueries.Children, firstQuery, FirstQueryItemPropertyChanged);
+                Attach(SecondQueries.Children, secondQuery, SecondQueryItemPropertyChanged);
 
                 // The flag is turned on if either saved query downloads display fields only; it is
                 // never turned off here, so it stays at whatever the base set when neither query

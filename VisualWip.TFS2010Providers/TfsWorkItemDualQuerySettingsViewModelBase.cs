@@ -33,10 +33,10 @@ namespace VisualWip.TFS2010Providers {
 		/// gets the handler and is preselected when its Id matches the saved QueryId. A null saved
 		/// query selects nothing.
 		/// </summary>
-		protected void Attache(ObservableCollection<QueryItemViewModel> queryItemViewModels, WorkItemQueryBase selectedQuery, System.ComponentModel.PropertyChangedEventHandler queryItemPropertyChanged) {
+		protected void Attach(ObservableCollection<QueryItemViewModel> queryItemViewModels, WorkItemQueryBase selectedQuery, System.ComponentModel.PropertyChangedEventHandler queryItemPropertyChanged) {
 			foreach (var queryItemViewModel in queryItemViewModels)  {
 				if (queryItemViewModel is QueryFolderViewModel) {
-					Attache(queryItemViewModel.Children, selectedQuery, queryItemPropertyChanged);
+					Attach(queryItemViewModel.Children, selectedQuery, queryItemPropertyChanged);
 				} else {
 					queryItemViewModel.PropertyChanged += queryItemPropertyChanged;
 					if (selectedQuery != null && queryItemViewModel.Id == selectedQuery.QueryId) {
@@ -92,8 +92,8 @@ namespace VisualWip.TFS2010Providers {
 				// selecting or expanding in one leaves the other alone.
 				FirstQueries = new QueryFolderViewModel(WorkItemWorkProvider.TeamProject.QueryHierarchy, null);
 				SecondQueries = new QueryFolderViewModel(WorkItemWorkProvider.TeamProject.QueryHierarchy, null);
-				Attache(FirstQueries.Children, Setting.FirstQuery as WorkItemQueryBase, FirstQueryItemPropertyChanged);
-				Attache(SecondQueries.Children, Setting.SecondQuery as WorkItemQueryBase, SecondQueryItemPropertyChanged);
+				Attach(FirstQueries.Children, Setting.FirstQuery as WorkItemQueryBase, FirstQueryItemPropertyChanged);
+				Attach(SecondQueries.Children, Setting.SecondQuery as WorkItemQueryBase, SecondQueryItemPropertyChanged);
 			}
 		}
 

@@ -72,13 +72,13 @@ namespace VisualWip.TFS2010Providers
 		/// Recurses through folders and subscribes only leaf items. The item whose Id matches the
 		/// stored query is preselected, and that raises the handler once during Init.
 		/// </summary>
-		protected void Attache(ObservableCollection<QueryItemViewModel> queryItemViewModels, WorkItemQueryBase selectedQuery, PropertyChangedEventHandler queryItemPropertyChanged)
+		protected void Attach(ObservableCollection<QueryItemViewModel> queryItemViewModels, WorkItemQueryBase selectedQuery, PropertyChangedEventHandler queryItemPropertyChanged)
 		{
 			foreach (QueryItemViewModel queryItemViewModel in queryItemViewModels)
 			{
 				if (queryItemViewModel is QueryFolderViewModel)
 				{
-					Attache(queryItemViewModel.Children, selectedQuery, queryItemPropertyChanged);
+					Attach(queryItemViewModel.Children, selectedQuery, queryItemPropertyChanged);
 					continue;
 				}
 				// Any property change on a leaf, not only IsSelected, reaches the handler.
@@ -150,10 +150,10 @@ namespace VisualWip.TFS2010Providers
 			Querys = new QueryFolderViewModel(WorkItemWorkProvider.TeamProject.QueryHierarchy, null);
 			// Both trees are built separately from the same hierarchy, so a selection in one does
 			// not select in the other.
-			Attache(Querys.Children, (WorkItemQueryBase)((WorkItemDependentQuerySetting)Setting).FirstQuery, QueryItemPropertyChanged);
+			Attach(Querys.Children, (WorkItemQueryBase)((WorkItemDependentQuerySetting)Setting).FirstQuery, QueryItemPropertyChanged);
 
 			DependentQuerys = new QueryFolderViewModel(WorkItemWorkProvider.TeamProject.QueryHierarchy, null);
-			Attache(DependentQuerys.Children, (WorkItemQueryBase)((WorkItemDependentQuerySetting)Setting).SecondQuery, DependentQueryItemPropertyChanged);
+			Attach(DependentQuerys.Children, (WorkItemQueryBase)((WorkItemDependentQuerySetting)Setting).SecondQuery, DependentQueryItemPropertyChanged);
 		}
 
 		private void QueryItemPropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -222,7 +222,7 @@ namespace VisualWip.TFS2010Providers
 		{
 			base.Init();
 			Querys = new QueryFolderViewModel(WorkItemWorkProvider.TeamProject.QueryHierarchy, null);
-			Attache(Querys.Children, (WorkItemQueryBase)((WorkItemSingleQuerySetting)Setting).FirstQuery, QueryItemPropertyChanged);
+			Attach(Querys.Children, (WorkItemQueryBase)((WorkItemSingleQuerySetting)Setting).FirstQuery, QueryItemPropertyChanged);
 		}
 
 		private void QueryItemPropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -21,7 +21,7 @@ namespace VisualWip.TFS2010Providers {
 			base.Init();
 			if (WorkItemWorkProvider.IsConnected) {
 				Queries = new QueryFolderViewModel(WorkItemWorkProvider.TeamProject.QueryHierarchy, null);
-				Attache(Queries.Children, Setting.FirstQuery as WorkItemQueryBase, QueryItemPropertyChanged);
+				Attach(Queries.Children, Setting.FirstQuery as WorkItemQueryBase, QueryItemPropertyChanged);
 			}
 		}
 

@@ -67,7 +67,7 @@ namespace VisualWip.TFS2010Providers
             {
                 Querys = new QueryFolderViewModel(WorkItemWorkProvider.TeamProject.QueryHierarchy, null);
                 WorkItemQueryBase firstQuery = Column.FirstQuery as WorkItemQueryBase;
-                Attache(Querys.Children, firstQuery, QueryItemPropertyChanged);
+                Attach(Querys.Children, firstQuery, QueryItemPropertyChanged);
                 // The flag is only raised from the saved query, never cleared, so an earlier true
                 // stays.
                 if (firstQuery != null && firstQuery.DownloadDisplayFieldsOnly)

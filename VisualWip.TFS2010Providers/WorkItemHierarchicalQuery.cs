@@ -20,7 +20,7 @@ namespace VisualWip.TFS2010Providers {
 			if(workItemLinkInfos.Length == 0) {
 				return new Collection<VisualWip.Core.WorkItem>();
 			}
-			return WorkItemTransformer.BuildHierarchi(workItemLinkInfos, GetFlatListOfWorkItems(workItemWorkProvider, workItemLinkInfos, batch), workItemWorkProvider);
+			return WorkItemTransformer.BuildHierarchy(workItemLinkInfos, GetFlatListOfWorkItems(workItemWorkProvider, workItemLinkInfos, batch), workItemWorkProvider);
 		}
 
 		protected override int RunGetWorkCount(TfsWorkItemWorkProvider workItemWorkProvider) {

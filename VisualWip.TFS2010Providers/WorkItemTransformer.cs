@@ -37,7 +37,7 @@ namespace VisualWip.TFS2010Providers {
 		/// Roots are links without a source. Links and workItems are read at the same index i, so
 		/// both must be in the same order.
 		/// </summary>
-		public static Collection<VisualWip.Core.WorkItem> BuildHierarchi(WorkItemLinkInfo[] links, WorkItemCollection workItems, TfsWorkItemWorkProvider workItemWorkProvider) {
+		public static Collection<VisualWip.Core.WorkItem> BuildHierarchy(WorkItemLinkInfo[] links, WorkItemCollection workItems, TfsWorkItemWorkProvider workItemWorkProvider) {
 			var result = new Collection<VisualWip.Core.WorkItem>();
 
 			for (var i = 0; i < links.Length; i++) {

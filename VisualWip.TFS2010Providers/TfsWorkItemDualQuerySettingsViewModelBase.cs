@@ -5,17 +5,16 @@ using VisualWip.PresentationModel;
 
 namespace VisualWip.TFS2010Providers {
 	public abstract partial class TfsWorkQuerySettingsViewModelBase<TSettings> : SettingsViewModelBase<TSettings> where TSettings : WorkItemQuerySettingBase {
-		protected TSettings Setting;
 		protected TfsWorkItemWorkProvider WorkItemWorkProvider;
 
 		public WorkItemSize Size
 		{
-			get { return Setting.WorkItemSize; }
+			get { return Settings.WorkItemSize; }
 			set
 			{
-				if (value != Setting.WorkItemSize)
+				if (value != Settings.WorkItemSize)
 				{
-					Setting.WorkItemSize = value;
+					Settings.WorkItemSize = value;
 					OnPropertyChanged(this, () => Size);
 				}
 			}
@@ -92,8 +91,8 @@ namespace VisualWip.TFS2010Providers {
 				// selecting or expanding in one leaves the other alone.
 				FirstQueries = new QueryFolderViewModel(WorkItemWorkProvider.TeamProject.QueryHierarchy, null);
 				SecondQueries = new QueryFolderViewModel(WorkItemWorkProvider.TeamProject.QueryHierarchy, null);
-				Attach(FirstQueries.Children, Setting.FirstQuery as WorkItemQueryBase, FirstQueryItemPropertyChanged);
-				Attach(SecondQueries.Children, Setting.SecondQuery as WorkItemQueryBase, SecondQueryItemPropertyChanged);
+				Attach(FirstQueries.Children, Settings.FirstQuery as WorkItemQueryBase, FirstQueryItemPropertyChanged);
+				Attach(SecondQueries.Children, Settings.SecondQuery as WorkItemQueryBase, SecondQueryItemPropertyChanged);
 			}
 		}
 
@@ -113,7 +112,7 @@ namespace VisualWip.TFS2010Providers {
 
 			SetColumnName(FirstSelectedQuery);
 
-			Setting.FirstQuery = CreateWorkItemQuery(FirstSelectedQuery);
+			Settings.FirstQuery = CreateWorkItemQuery(FirstSelectedQuery);
 		}
 
 		private void SecondQueryItemPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) {
@@ -128,7 +127,7 @@ namespace VisualWip.TFS2010Providers {
 
 			SetColumnName(SecondSelectedQuery);
 
-			Setting.SecondQuery = CreateWorkItemQuery(SecondSelectedQuery);
+			Settings.SecondQuery = CreateWorkItemQuery(SecondSelectedQuery);
 		}
 	}
 }

@@ -21,7 +21,7 @@ namespace VisualWip.TFS2010Providers {
 			base.Init();
 			if (WorkItemWorkProvider.IsConnected) {
 				Queries = new QueryFolderViewModel(WorkItemWorkProvider.TeamProject.QueryHierarchy, null);
-				Attach(Queries.Children, Setting.FirstQuery as WorkItemQueryBase, QueryItemPropertyChanged);
+				Attach(Queries.Children, Settings.FirstQuery as WorkItemQueryBase, QueryItemPropertyChanged);
 			}
 		}
 
@@ -37,7 +37,7 @@ namespace VisualWip.TFS2010Providers {
 
 			SetColumnName(SelectedQuery);
 
-			Setting.FirstQuery = CreateWorkItemQuery(SelectedQuery);
+			Settings.FirstQuery = CreateWorkItemQuery(SelectedQuery);
 		}
 	}
 }

@@ -10,12 +10,11 @@ namespace VisualWip.TFS2010Providers {
 	/// </summary>
 	public abstract partial class TfsWorkQuerySettingsViewModelBase<TSettings> {
 		protected TfsWorkQuerySettingsViewModelBase(Application application, TSettings settings, TfsWorkItemWorkProvider workItemWorkProvider, IWorkItemSizeProvider workItemSizeProvider, IColumnTypeProvider columnTypeProvider) : base(application, settings) {
-			Setting = settings;
 			WorkItemWorkProvider = workItemWorkProvider;
 			Sizes = new ObservableCollection<WorkItemSize>(workItemSizeProvider.GetSizes());
 			ColumnTypes = new ObservableCollection<ColumnType>(columnTypeProvider.GetColumnTypes());
 			// A new setting has no size yet, and its work items are shown in the first size.
-			if (Setting.WorkItemSize == null) {
+			if (Settings.WorkItemSize == null) {
 				Size = Sizes.First();
 			}
 			Init();
@@ -23,12 +22,12 @@ namespace VisualWip.TFS2010Providers {
 
 		public ColumnType ColumnType
 		{
-			get { return Setting.ColumnType; }
+			get { return Settings.ColumnType; }
 			set
 			{
-				if (value != Setting.ColumnType)
+				if (value != Settings.ColumnType)
 				{
-					Setting.ColumnType = value;
+					Settings.ColumnType = value;
 					OnPropertyChanged(this, () => ColumnType);
 				}
 			}

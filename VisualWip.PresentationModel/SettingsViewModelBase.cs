@@ -69,9 +69,7 @@ namespace VisualWip.PresentationModel
 
             for (var i = 0; i < application.Windows.Count; i++)
             {
-                var window = application.Windows[i];
-                var windowName = new WindowNameViewModel(window, i);
-                windowNames.Add(windowName);
+                windowNames.Add(new WindowNameViewModel(application.Windows[i], i));
             }
 
             _windows = new ReadOnlyCollection<WindowNameViewModel>(windowNames);

@@ -80,7 +80,7 @@ namespace VisualWip.TFS2010Providers
                 var queryDefinition = GetFirstQueryDefinition(item, queryType);
                 if (queryDefinition != null)
                 {
-                    return queryDefinition as QueryDefinition;
+                    return queryDefinition;
                 }
             }
             return null;
@@ -99,7 +99,7 @@ namespace VisualWip.TFS2010Providers
                     var queryDefinition = GetFirstQueryDefinition(queryItem, queryType);
                     if (queryDefinition != null)
                     {
-                        return queryDefinition as QueryDefinition;
+                        return queryDefinition;
                     }
                 }
             }

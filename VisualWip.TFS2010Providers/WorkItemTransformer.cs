@@ -27,8 +27,7 @@ namespace VisualWip.TFS2010Providers {
 		public static Collection<VisualWip.Core.WorkItem> Transform(WorkItemCollection workItemCollection, TfsWorkItemWorkProvider workItemWorkProvider) {
 			var result = new Collection<VisualWip.Core.WorkItem>();
 			foreach (WorkItem workItem in workItemCollection) {
-				var workItemCore = TransformWorkItem(workItem, workItemWorkProvider);
-				result.Add(workItemCore);
+				result.Add(TransformWorkItem(workItem, workItemWorkProvider));
 			}
 			return result;
 		}
@@ -41,8 +40,7 @@ namespace VisualWip.TFS2010Providers {
 			var result = new Collection<VisualWip.Core.WorkItem>();
 
 			for (var i = 0; i < links.Length; i++) {
-				WorkItemLinkInfo workItemLinkInfo = links[i];
-				if (!HasParent(workItemLinkInfo)) {
+				if (!HasParent(links[i])) {
 					var workItemCore = TransformWorkItem(workItems[i], workItemWorkProvider);
 					result.Add(workItemCore);
 

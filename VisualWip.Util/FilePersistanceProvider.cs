@@ -182,9 +182,7 @@ namespace VisualWip.Util
         /// </summary>
         public object Create(string typeName)
         {
-	        Type type = Type.GetType(typeName);
-
-	        return _container.Resolve(type);
+	        return _container.Resolve(Type.GetType(typeName));
         }
     }
 }

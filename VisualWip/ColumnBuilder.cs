@@ -53,8 +53,7 @@ namespace VisualWip
 
         public ISettingsWindow OpenSettings(Settings settings)
         {
-            object settingsViewModel = _viewModelFactory.CreateViewModel(settings);
-            return ShowDialog(settingsViewModel);
+            return ShowDialog(_viewModelFactory.CreateViewModel(settings));
         }
 
         private ISettingsWindow ShowDialog(object settingsViewModel)

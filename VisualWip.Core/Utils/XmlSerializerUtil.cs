@@ -18,15 +18,13 @@ namespace VisualWip.Core.Utils
 		/// </summary>
 		public static string Serialize<T>(T toSerialize)
 		{
-			string text = string.Empty;
 			using (StringWriter str = new StringWriter(CultureInfo.InvariantCulture))
 			{
 				XmlSerializer serializer = new XmlSerializer(typeof(T));
 
 				serializer.Serialize(str, toSerialize);
-				text = str.ToString();
+				return str.ToString();
 			}
-			return text;
 		}
 	}
 }

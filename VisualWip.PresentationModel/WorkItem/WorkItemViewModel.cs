@@ -111,8 +111,7 @@ namespace VisualWip.PresentationModel.WorkItem
 
             foreach (var child in children)
             {
-                var viewModelChild = new WorkItemViewModel(child, _setting, size);
-                viewModelChildren.Add(viewModelChild);
+                viewModelChildren.Add(new WorkItemViewModel(child, _setting, size));
             }
 
             _children = new ReadOnlyCollection<WorkItemViewModel>(viewModelChildren);

@@ -35,9 +35,9 @@ namespace VisualWip.TFS2010Providers
 			if (firstTreeQuery != null)
 				CreateColumn(_tfsWorkItemWorkProvider, firstTreeQuery, application, "Large", 2);
 
-			QueryDefinition firstQuery = GetFirstQuery(_tfsWorkItemWorkProvider, QueryType.List);
-			if (firstQuery != null)
-				CreateColumn(_tfsWorkItemWorkProvider, firstQuery, application, "Large", 2);
+			QueryDefinition firstListQuery = GetFirstQuery(_tfsWorkItemWorkProvider, QueryType.List);
+			if (firstListQuery != null)
+				CreateColumn(_tfsWorkItemWorkProvider, firstListQuery, application, "Large", 2);
 		}
 
 		private void CreateColumn(TfsWorkItemWorkProvider workItemProvider, QueryDefinition firstQuery, Core.Application application, string sizeName, int workInProgressLimit)
@@ -53,7 +53,7 @@ namespace VisualWip.TFS2010Providers
 				query = new WorkItemListQuery();
 
 			query.QueryId = firstQuery.Id;
-			var queryColumn = new WorkItemSingleQuerySetting
+			var settings = new WorkItemSingleQuerySetting
 			                  	{
 			                  		Availibility = true,
 			                  		ColumnName = firstQuery.Name,
@@ -63,7 +63,7 @@ namespace VisualWip.TFS2010Providers
 			                  		FirstQuery = query
 			                  	};
 
-			application.AddColumn(new WorkItemSingleColumn(workItemProvider) { Settings = queryColumn }, true);
+			application.AddColumn(new WorkItemSingleColumn(workItemProvider) { Settings = settings }, true);
 		}
 
 		private QueryDefinition GetFirstQuery(TfsWorkItemWorkProvider workItemProvider, QueryType queryType)

@@ -148,14 +148,14 @@ namespace VisualWip.Util
 
         private void AddChildren(PersistenceTree tree, XElement parent)
         {
-            foreach(var nesting in tree.Children)
+            foreach(var child in tree.Children)
             {
-                var el = new XElement("Child", new XElement("Name", nesting.Name),
-                    new XElement("Type", nesting.Type.AssemblyQualifiedName));
+                var el = new XElement("Child", new XElement("Name", child.Name),
+                    new XElement("Type", child.Type.AssemblyQualifiedName));
 
-                AddProperties(nesting, el);
+                AddProperties(child, el);
 
-                AddChildren(nesting, el);
+                AddChildren(child, el);
 
                 parent.Add(el);
             }

@@ -37,13 +37,13 @@ namespace VisualWip.Util
         /// </summary>
         public object CreateViewModel(object model)
         {
-            foreach (var h in _handlers)
+            foreach (var handler in _handlers)
             {
-                if (h.Match(model))
+                if (handler.Match(model))
                 {
                     // The override supplies the model instance for any constructor dependency of
                     // the handler's model type, so the container does not create its own.
-                    return _container.Resolve(h.ViewModel, new DependencyOverride(h.Model, model));
+                    return _container.Resolve(handler.ViewModel, new DependencyOverride(handler.Model, model));
                 }
             }
 

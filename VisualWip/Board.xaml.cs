@@ -60,11 +60,11 @@ namespace VisualWip
                 var layer = AdornerLayer.GetAdornerLayer(contentPresenter);
                 // Only column view models get the size and position editor; other items are left
                 // undecorated.
-                var settings = contentPresenter.Content as ColumnViewModelBase;
+                var columnViewModel = contentPresenter.Content as ColumnViewModelBase;
 
-                if (layer != null && settings != null && layer.GetAdorners(contentPresenter) == null)
+                if (layer != null && columnViewModel != null && layer.GetAdorners(contentPresenter) == null)
                 {
-                    var adornerView = new SizeAndPositionAdornerView{DataContext = settings};
+                    var adornerView = new SizeAndPositionAdornerView{DataContext = columnViewModel};
                     layer.Add(new UiElementAdorner<SizeAndPositionAdornerView>(contentPresenter, adornerView));
                 }
             }
